@@ -2,7 +2,6 @@ using System;
 using TalraLio.Interop2;
 using System.Windows.Forms;
 using TalraLio.GalveVex;
-using TalraLio.Devices.Shared;
 using TalraLio.AldeTo.Configuration;
 
 namespace TalraLio.AldeTo

@@ -1,4 +1,3 @@
-using TalraLio.Common;
 
 namespace TalraLio.AldeTo
 {
