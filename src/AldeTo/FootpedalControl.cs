@@ -38,15 +38,15 @@ namespace TalraLio.AldeTo
             Properties.Resources.Culture = Localisation.GetConfiguredCulture();
             Thread.CurrentThread.CurrentUICulture = Properties.Resources.Culture;
             InitializeComponent();
-            ComboBoxMapping onMapping = new ComboBoxMapping(EMciCtrlCommands.PLAY_PRESSED, Properties.Resources.PLAY);
+            ComboBoxMapping playMapping = new ComboBoxMapping(EMciCtrlCommands.PLAY_PRESSED, Properties.Resources.PLAY);
             ComboBoxMapping fwdMapping = new ComboBoxMapping(EMciCtrlCommands.FFWD_PRESSED, Properties.Resources.FFWD);
             ComboBoxMapping bwdMapping = new ComboBoxMapping(EMciCtrlCommands.FRWD_PRESSED, Properties.Resources.FRWD);
             ComboBoxMapping recordMapping = new ComboBoxMapping(EMciCtrlCommands.RECORD_PRESSED, Properties.Resources.REC);
             // Each combo gets its own list. Binding the same list instance to several combos makes
             // them share one position, so choosing in one would change the others.
-            SetComboBoxMapping(leftComboBox, new List<ComboBoxMapping> {onMapping, fwdMapping, bwdMapping, recordMapping });
-            SetComboBoxMapping(middleComboBox, new List<ComboBoxMapping> { onMapping, fwdMapping, bwdMapping, recordMapping });
-            SetComboBoxMapping(rightComboBox, new List<ComboBoxMapping> { onMapping, fwdMapping, bwdMapping, recordMapping });
+            SetComboBoxMapping(leftComboBox, new List<ComboBoxMapping> {playMapping, fwdMapping, bwdMapping, recordMapping });
+            SetComboBoxMapping(middleComboBox, new List<ComboBoxMapping> { playMapping, fwdMapping, bwdMapping, recordMapping });
+            SetComboBoxMapping(rightComboBox, new List<ComboBoxMapping> { playMapping, fwdMapping, bwdMapping, recordMapping });
         }
 
         /// <summary>
@@ -74,15 +74,15 @@ namespace TalraLio.AldeTo
             List<HIDConfig> hidDevices = HIDConfig.ReadHIDDevicesFromXml(config.ControlDeviceSpecificInfo);
             // Sort relies on HIDConfig's own comparison; the dropdown shows devices in that order.
             hidDevices.Sort();
-            List<ComboBoxMapping> objects = new List<ComboBoxMapping>();
+            List<ComboBoxMapping> deviceMappings = new List<ComboBoxMapping>();
             foreach (HIDConfig hidDevice in hidDevices)
             {
                 // The Guid is stored as a string so it can match selectedDevice from the XML. The
                 // match is case-sensitive.
                 ComboBoxMapping device = new ComboBoxMapping(hidDevice.Guid.ToString(), hidDevice.DisplayName);
-                objects.Add(device);
+                deviceMappings.Add(device);
             }
-            SetComboBoxMapping(genericDevComboBox, objects);
+            SetComboBoxMapping(genericDevComboBox, deviceMappings);
             // This must follow SetComboBoxMapping, or the value has no list to be found in.
             genericDevComboBox.SelectedValue = selectedDevice;
         }
