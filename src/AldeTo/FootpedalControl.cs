@@ -79,8 +79,7 @@ namespace TalraLio.AldeTo
             {
                 // The Guid is stored as a string so it can match selectedDevice from the XML. The
                 // match is case-sensitive.
-                ComboBoxMapping device = new ComboBoxMapping(hidDevice.Guid.ToString(), hidDevice.DisplayName);
-                deviceMappings.Add(device);
+                deviceMappings.Add(new ComboBoxMapping(hidDevice.Guid.ToString(), hidDevice.DisplayName));
             }
             SetComboBoxMapping(genericDevComboBox, deviceMappings);
             // This must follow SetComboBoxMapping, or the value has no list to be found in.

@@ -34,9 +34,8 @@ namespace TalraLio.AldeTo.Configuration {
             AddConfigControl("FP_RButton_Toggle", values, configControls);
 
             var selected = GetSelectedDevice(values);
-            var hidDevices = _configWrapper.GetHIDDevices();
 
-            foreach (var hidDevice in hidDevices) {
+            foreach (var hidDevice in _configWrapper.GetHIDDevices()) {
                 AddDevice(hidDevice, configDevices);
             }
             // This runs after the controls from values are added, so values win over currentXml on
